@@ -106,16 +106,10 @@ public class ParseTests
     {
         SubscribeAll();
 
-        // A module event whose 256-byte payload length needs the header's top length bits, made
-        // of bytes that would read as a GetRssi response.
+        // A module event whose 256-byte payload length needs the header's top length bits, and
+        // whose payload starts with the bytes of a GetRssi response.
         var moduleEvent = new byte[4 + 256];
-        moduleEvent[0] = 0x81;
-        moduleEvent[2] = 0x03;
-        moduleEvent[3] = 0x01;
-        for (int i = 4; i < moduleEvent.Length; i += 6)
-        {
-            Array.Copy(new byte[] { 0x00, 0x02, 0x03, 0x01, 0x01, 0xC4 }, 0, moduleEvent, i, Math.Min(6, moduleEvent.Length - i));
-        }
+        new byte[] { 0x81, 0x00, 0x03, 0x01, 0x00, 0x02, 0x03, 0x01, 0x01, 0xC4 }.CopyTo(moduleEvent, 0);
         Feed(moduleEvent);
         Feed(0x00, 0x01, 0x03, 0x09, 0x01);
         Feed(0x00, 0x01, 0x06, 0x00, 0x01);
